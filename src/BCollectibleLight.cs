@@ -38,10 +38,9 @@ public class BCollectibleLight : MonoBehaviour {
         // If the Camera has moved beyond this object, this object needs to be updated.
         if (Camera.main.transform.parent.transform.position.z > transform.position.z)
         {
-            float sngLocationX = Random.Range(-4.0f, 4.0f);
-            // Recycled 60 units ahead of its pre-pull z, for example 100 becomes 160, and the
-            // captured z is cleared so it is taken again on the next frame.
-            transform.position = new Vector3(sngLocationX, 1.33f, m_sngPositionBeforeMagnetPull + 60.0f);
+            // Recycled 60 units ahead of its pre-pull z, for example 100 becomes 160, clear of
+            // obstacles, and the captured z is cleared so it is taken again on the next frame.
+            ValidateMove(60);
             m_sngPositionBeforeMagnetPull = 0.0f;
         }
     }
