@@ -84,8 +84,11 @@ public class BContinue : MonoBehaviour {
             Camera.main.GetComponent<UnityStandardAssets.ImageEffects.MotionBlur>().enabled = false;
             Camera.main.GetComponent<UnityStandardAssets.ImageEffects.MotionBlur>().extraBlur = false;
 
-            // Play BGM
-            GameObject.Find("Audio").GetComponent<AudioSource>().Play();
+            // Play BGM if the Music Player Preference option has not been set, or is set to 1.
+            if ((PlayerPrefs.GetInt("Music") == 1) || (!PlayerPrefs.HasKey("Music")))
+            {
+                GameObject.Find("Audio").GetComponent<AudioSource>().Play();
+            }
             // Activate SFX. 
             GameObject.Find("Audio").GetComponents<AudioSource>()[1].Play();         
 

@@ -13,8 +13,8 @@ public class BLight : MonoBehaviour {
         if (Camera.main.transform.position.z > 100)
         {
             // Range shrinks faster as speed rises, for example speed 500 takes away 5 units per
-            // second, with no lower bound, once the camera passes z 100.
-            LevelLight.range -= Time.deltaTime * (CGameManager.Instance.Variables.Speed / 100);
+            // second, stopping at 0, once the camera passes z 100.
+            LevelLight.range = Mathf.Max(0, LevelLight.range - Time.deltaTime * (CGameManager.Instance.Variables.Speed / 100));
         }
 	}
 }

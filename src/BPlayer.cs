@@ -192,9 +192,9 @@ public class BPlayer : MonoBehaviour
 			Destroy(GameObject.Find("DarkFog"));
 		}
 
-		// The Speed != 0 check makes the finish branch run once, since Speed is set to 0 inside
-		// it.
-		if (transform.position.z >= 3100 && Speed != 0)
+		// The kinematic check makes the finish branch run once, since the body is made kinematic
+		// inside it.
+		if (transform.position.z >= 3100 && !GetComponent<Rigidbody>().isKinematic)
 		{
 			// Finish
 			Speed = 0;

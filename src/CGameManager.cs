@@ -97,8 +97,7 @@ public sealed class CGameManager
             Variables.TimePowerUpDuration = PlayerPrefs.GetInt("HourglassDuration");
         }
 
-		// The Music, Sound and Tutorial flags default to false when their keys are missing, while
-		// the menus treat a missing key as on. Convert.ToBoolean maps any non-zero value to true.
+		// Convert.ToBoolean maps any non-zero value to true.
 		if(PlayerPrefs.HasKey("Music"))
         {
             Variables.Music = Convert.ToBoolean(PlayerPrefs.GetInt("Music"));
@@ -117,13 +116,16 @@ public sealed class CGameManager
 
     private void GameVariableInitialization()
     {
-        // Each power-up lasts 10 by default unless a saved duration replaces it.
+        // Each power-up lasts 10 by default unless a saved duration replaces it; options are on.
         Variables = new CGameVariables()
         {
             // Set Powerup Duration
             TimePowerUpDuration = 10,
             MagnetPowerUpDuration = 10,
-            ShieldPowerUpDuration = 10
+            ShieldPowerUpDuration = 10,
+            Music = true,
+            Sound = true,
+            Tutorial = true
         };
     }
 }
