@@ -283,7 +283,7 @@ public class RunTests
             Engine.Wait(6);
         }
 
-        Assert.False(Enumerable.Range(1, 4).Any(intIndex => Play.Shown("Instruction" + intIndex)));
+        Assert.DoesNotContain(Enumerable.Range(1, 4), intIndex => Play.Shown("Instruction" + intIndex));
 
         Play.ToLevel(("Tutorial", 0));
         Assert.False(Play.Shown("Instruction1"));
