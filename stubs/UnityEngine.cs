@@ -550,11 +550,6 @@ namespace UnityEngine
 
         public static Vector3 Min(Vector3 objA, Vector3 objB) { return new Vector3(Math.Min(objA.x, objB.x), Math.Min(objA.y, objB.y), Math.Min(objA.z, objB.z)); }
         public static Vector3 Max(Vector3 objA, Vector3 objB) { return new Vector3(Math.Max(objA.x, objB.x), Math.Max(objA.y, objB.y), Math.Max(objA.z, objB.z)); }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")";
-        }
     }
 
     public struct Quaternion
