@@ -25,8 +25,11 @@ public class BPowerUp : MonoBehaviour
 
 		if (CGameManager.Instance.Variables.PlayerCollidedWithObstacle)
 		{
-			// A crash cancels every running power-up timer before the flags are cleared.
-			StopAllCoroutines();
+			// A crash cancels the running power-up timers of every pickup before the flags are cleared.
+			foreach (BPowerUp objPowerUp in FindObjectsOfType<BPowerUp>())
+			{
+				objPowerUp.StopAllCoroutines();
+			}
 
 			MagnetParticles.SetActive(false);
 			ShieldParticles.SetActive(false);

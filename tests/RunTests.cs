@@ -167,6 +167,18 @@ public class RunTests
         Assert.False(Play.Game.HasMagnetPowerUp || Play.Game.HasTimePowerUp);
         Assert.False(Play.Shown("MagnetParticles"));
         Assert.False(Camera.main.GetComponent<Grayscale>().enabled);
+
+        // After a paid continue, no timer of the cancelled pickups blinks its particles back.
+        Engine.Wait(0.1f);
+        Play.Reward(10);
+        Host.Click("PayMoonbeams");
+
+        for (int intStep = 0; intStep < 40; intStep++)
+        {
+            Engine.Wait(0.25f);
+            Assert.False(Play.Shown("MagnetParticles") || Play.Shown("ShieldParticles"));
+        }
+
         Assert.Equal(1, Play.Game.TimesCollectedMagnetPowerUp + Play.Game.TimesCollectedShieldPowerUp - Play.Game.TimesCollectedHourglassPowerUp);
     }
 
