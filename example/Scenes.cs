@@ -256,7 +256,7 @@ public static class Scenes
         GameObject objPlayer = Make("Player", null, new Vector3(0, 1, 0));
         BPlayer objScript = objPlayer.AddComponent<BPlayer>();
         objScript.Speed = sngSpeed;
-        objPlayer.AddComponent<Rigidbody>();
+        objPlayer.AddComponent<Rigidbody>().drag = 0.375f;
         CapsuleCollider objCapsule = objPlayer.AddComponent<CapsuleCollider>();
         objCapsule.radius = 0.5f;
         objCapsule.height = 2;

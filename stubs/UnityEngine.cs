@@ -421,6 +421,7 @@ namespace UnityEngine
         internal Vector3 m_objPushed;
 
         public Vector3 velocity;
+        public float drag;
         public bool isKinematic;
         public RigidbodyConstraints constraints;
 
@@ -1079,6 +1080,7 @@ namespace UnityEngine
                 Vector3 objVelocity = objBody.velocity + objBody.m_objPushed;
                 objBody.m_objPushed = Vector3.zero;
                 objVelocity.y -= GRAVITY * Time.deltaTime;
+                objVelocity = objVelocity * Math.Max(0, 1 - objBody.drag * Time.deltaTime);
 
                 if ((objBody.constraints & RigidbodyConstraints.FreezePositionY) != 0)
                 {

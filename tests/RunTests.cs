@@ -32,10 +32,11 @@ public class RunTests
         Engine.Steer(-1);
         Engine.Wait(2);
         Assert.Equal(-5, Play.Player.transform.position.x);
+        float sngSpeed = Body.velocity.z;
         Engine.Steer(1);
         Engine.Wait(2);
         Assert.Equal(5, Play.Player.transform.position.x);
-        Assert.True(Body.velocity.z > 20);
+        Assert.InRange(Body.velocity.z, sngSpeed + 1, 20);
 
         Assert.Contains("DistanceText: " + (int)Play.Player.transform.position.z + " meters", Host.Show());
         Assert.Contains("SpeedText: " + System.Math.Round(Body.velocity.z * 2.2369363f) + " mph", Host.Show());
@@ -82,6 +83,7 @@ public class RunTests
         Assert.Equal(1, Play.Game.LightsCollected);
         Assert.InRange(LevelLight.range, 19, 20);
         Assert.Equal(0, Play.Game.DistanceTraveledWithoutLight);
+        Engine.Wait(0.2f);
 
         LevelLight.range = 95;
         GameObject objLight = Play.Place("CollectibleLight", 0, 0.33f, 1);
@@ -323,18 +325,12 @@ public class RunTests
             Engine.Wait(0.5f);
         }
 
-        LevelLight.range = 0;
-
-        foreach (float sngZ in new[] { 600.2f, 1500.2f, 1600.2f, 2000.2f, 2600.2f, 3100.2f })
-        {
-            MovePlayerTo(sngZ);
-        }
-
-        Engine.Wait(2);
+        // The run reaches each mark on its own, right of the obstacles, and ends on the Title.
+        Engine.Wait(130);
         Host.Click("Achievements");
         Host.Click("Leaderboard");
 
-        string[] arrAchievements = { "MAGNET", "DISTANCE_600", "ACCIDENTAL_FLYER", "DISTANCE_1600", "LIGHTLESS_EXPLORATION", "KEEP_RUNNING", "DISTANCE_2600", "DISTANCE_3100" };
+        string[] arrAchievements = { "MAGNET", "DISTANCE_600", "ACCIDENTAL_FLYER", "DISTANCE_1600", "KEEP_RUNNING", "LIGHTLESS_EXPLORATION", "DISTANCE_2600", "DISTANCE_3100" };
         Assert.Contains("achievements: " + string.Join(", ", arrAchievements.Select(strName => "ACHIEVEMENT_ID_" + strName)), Play.Log);
         Assert.True(Play.Game.Score >= 3100);
         Assert.Contains("leaderboard LEADERBOARD_ID: " + Play.Game.Score, Play.Log);

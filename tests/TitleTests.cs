@@ -54,6 +54,7 @@ public class TitleTests
         Assert.True(objPosition.z > 150);
         Assert.Equal(sngHeight, objPosition.y);
         Assert.InRange(Play.Player.GetComponent<BPlayer>().Speed, 100, 100.1f);
+        Assert.InRange(Play.Player.GetComponent<Rigidbody>().velocity.z, 4, 5);
         Assert.All(arrPieces, objPiece => Assert.InRange(objPiece.transform.position.z, objPosition.z - 51, objPosition.z + 50));
         Assert.All(arrPieces, objPiece => Assert.Equal(0, objPiece.transform.position.z % 50));
     }
