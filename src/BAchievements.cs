@@ -3,30 +3,35 @@ using GooglePlayGames;
 
 public class BAchievements : MonoBehaviour {
     
+    // The whole metre reached by the last frame.
+    int m_intLastDistance;
+
 	/// <summary>
 	/// Runs every frame and reports every achievement whose condition holds, so the same
 	/// achievement is reported again each frame while the condition stays true.
 	/// </summary>
 	void Update () {
-        // Check for distance achievements.
-        switch((int)CGameManager.Instance.Variables.Distance)
+        // Check for distance achievements on every whole metre passed since the last frame, so a
+        // frame step that skips past, for example, 599.9 to 601.2 still reports 600.
+        for (int intDistance = m_intLastDistance + 1; intDistance <= (int)CGameManager.Instance.Variables.Distance; intDistance++)
         {
-            // Distance is truncated to an int, so an achievement fires only on frames where the
-            // whole part matches exactly; a frame step that skips past, for example, 599.9 to
-            // 601.2 never reports 600.
-            case 600:
-                ((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_DISTANCE_600", 100.00, AchievementCallback);
-                break;
-            case 1600:
-                ((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_DISTANCE_1600", 100.00, AchievementCallback);
-                break;
-            case 2600:
-                ((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_DISTANCE_2600", 100.00, AchievementCallback);
-                break;
-            case 3100:
-                ((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_DISTANCE_3100", 100.00, AchievementCallback);
-                break;
+            switch(intDistance)
+            {
+                case 600:
+                    ((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_DISTANCE_600", 100.00, AchievementCallback);
+                    break;
+                case 1600:
+                    ((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_DISTANCE_1600", 100.00, AchievementCallback);
+                    break;
+                case 2600:
+                    ((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_DISTANCE_2600", 100.00, AchievementCallback);
+                    break;
+                case 3100:
+                    ((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_DISTANCE_3100", 100.00, AchievementCallback);
+                    break;
+            }
         }
+        m_intLastDistance = (int)CGameManager.Instance.Variables.Distance;
         // Check for Magnet Power-up collections. 
         if(CGameManager.Instance.Variables.TimesCollectedMagnetPowerUp >= 10)
         {

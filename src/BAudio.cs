@@ -16,6 +16,9 @@ public class BAudio : MonoBehaviour {
     public AudioClip Run;
     public AudioClip Jump;
 
+    // Game time at which the last effect ends.
+    float m_sngEffectEndTime;
+
     // http://forum.unity3d.com/threads/can-i-avoid-moving-my-audio-source-from-one-scene-to-the-other.85212/
     private void Awake()
     {
@@ -43,36 +46,38 @@ public class BAudio : MonoBehaviour {
     }
     
     /// <summary>
-    /// Run, Jump, Okay and Cancel have no case here, so passing them replays whatever clip was last
-    /// assigned.
+    /// Run, Jump, Okay and Cancel have no case here, so passing them replays the source's own clip,
+    /// the music.
     /// </summary>
     public void PlaySFX(EAudio GameAudioClip)
     {
         // If the Sound Player Preference option has not been set, or is set to 1, then play the sound effect. 
         if ((PlayerPrefs.GetInt("Sound") == 1) || (!PlayerPrefs.HasKey("Sound"))) {
             AudioSource objAudio = GetComponent<AudioSource>();
-            // Only play SFX if it isn't already playing. This keeps certain SFX from stuttering. 
-            if (objAudio.isPlaying == false) {
+            // Only play SFX if the last one has ended; the music on this source doesn't count.
+            // This keeps certain SFX from stuttering. 
+            if (Time.time >= m_sngEffectEndTime) {
+                AudioClip objClip = objAudio.clip;
                 switch (GameAudioClip) {
                     case EAudio.TitleScene:
-                        objAudio.clip = TitleScene;
+                        objClip = TitleScene;
                         break;
                     case EAudio.LevelScene:
-                        objAudio.clip = LevelScene;
+                        objClip = LevelScene;
                         break;
                     case EAudio.Play:
-                        objAudio.clip = Play;
+                        objClip = Play;
                         break;
                     case EAudio.Collision:
-                        objAudio.clip = Collision;
+                        objClip = Collision;
                         break;
                     case EAudio.Collectible:
-                        objAudio.clip = Collectible;
+                        objClip = Collectible;
                         break;
                 }
-                // PlayOneShot does not change the source's clip, but the switch above already
-                // overwrote it, so a later Play() would start this effect instead of the music.
-                objAudio.PlayOneShot(objAudio.clip);
+                // PlayOneShot leaves the source's clip, so a later Play() starts the music again.
+                objAudio.PlayOneShot(objClip);
+                m_sngEffectEndTime = Time.time + objClip.length;
             }
         }
     }

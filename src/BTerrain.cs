@@ -86,7 +86,7 @@ public class BTerrain : MonoBehaviour
 				// Rotate obstacles randomly on y-axis
 				float sngRotation = Random.Range(0, 360);
 				
-				objTransform.localPosition = new Vector3(sngPositionX, objTransform.transform.position.y, objTransform.transform.localPosition.z);
+				objTransform.localPosition = new Vector3(sngPositionX, objTransform.transform.localPosition.y, objTransform.transform.localPosition.z);
 				objTransform.transform.Rotate(Vector3.up * sngRotation);
 				objTransform.gameObject.SetActive(true);
 			}

@@ -375,6 +375,12 @@ namespace UnityEngine
         {
             name = strName;
         }
+
+        // Blank placeholder sound: no samples, so no length.
+        public float length
+        {
+            get { return 0; }
+        }
     }
 
     /// <summary>

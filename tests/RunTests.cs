@@ -325,12 +325,14 @@ public class RunTests
             Engine.Wait(0.5f);
         }
 
-        // The run reaches each mark on its own, right of the obstacles, and ends on the Title.
+        // One long step from short of 600 to past it, then on its own to each mark, right of the
+        // obstacles, ending on the Title.
+        Play.Player.transform.position = new Vector3(5, 1, 601.5f);
         Engine.Wait(130);
         Host.Click("Achievements");
         Host.Click("Leaderboard");
 
-        string[] arrAchievements = { "MAGNET", "DISTANCE_600", "ACCIDENTAL_FLYER", "DISTANCE_1600", "KEEP_RUNNING", "LIGHTLESS_EXPLORATION", "DISTANCE_2600", "DISTANCE_3100" };
+        string[] arrAchievements = { "MAGNET", "DISTANCE_600", "ACCIDENTAL_FLYER", "DISTANCE_1600", "KEEP_RUNNING", "DISTANCE_2600", "LIGHTLESS_EXPLORATION", "DISTANCE_3100" };
         Assert.Contains("achievements: " + string.Join(", ", arrAchievements.Select(strName => "ACHIEVEMENT_ID_" + strName)), Play.Log);
         Assert.True(Play.Game.Score >= 3100);
         Assert.Contains("leaderboard LEADERBOARD_ID: " + Play.Game.Score, Play.Log);

@@ -278,20 +278,23 @@ public class TitleTests
     }
 
     [Fact]
-    public void SoundEffectsPlayOnceOnlyWithSoundOnAndNothingPlaying()
+    public void SoundEffectsPlayOnceWithSoundOnAndLeaveTheMusic()
     {
         Play.ToTitle();
         BAudio objAudio = GameObject.Find("Audio").GetComponent<BAudio>();
         objAudio.PlaySFX(EAudio.Collision);
-        Assert.DoesNotContain("sound Collision", Play.Log);
-
-        Host.Click("Options");
-        Host.Click("Music");
-        objAudio.PlaySFX(EAudio.Collision);
         Assert.Single(Play.Log.Split(Environment.NewLine), "sound Collision");
 
-        Host.Click("Sound");
+        // An effect while the music is off leaves the music's clip for when it is back on.
+        Host.Click("Options");
+        Host.Click("Music");
         objAudio.PlaySFX(EAudio.Collectible);
-        Assert.DoesNotContain("sound Collectible", Play.Log);
+        Assert.Contains("sound Collectible", Play.Log);
+        Host.Click("Music");
+        Assert.Contains("music: TitleScene", Host.Show());
+
+        Host.Click("Sound");
+        objAudio.PlaySFX(EAudio.Play);
+        Assert.DoesNotContain("sound Play", Play.Log);
     }
 }
