@@ -61,9 +61,9 @@ public class BCollectibleLight : MonoBehaviour {
             int intCounter = 0;
             transform.position = new Vector3(sngMovePosition, 1.33f, m_sngPositionBeforeMagnetPull + intShiftForwardAmount);
             Collider[] objColliders = Physics.OverlapSphere(transform.position, 4);
-            foreach (Collider objHitColliders in objColliders)
+            foreach (Collider objHitCollider in objColliders)
             {
-                if (objHitColliders.tag == "Obstacle")
+                if (objHitCollider.tag == "Obstacle")
                 {
                     intCounter++;
                 }

@@ -45,10 +45,10 @@ public class BPowerUp : MonoBehaviour
 		// random x inside the track.
 		if (Camera.main.transform.parent.transform.position.z > transform.position.z)
 		{
-			float sngPlayerPositionX = Random.Range(-5f, 5f);
+			float sngPositionX = Random.Range(-5f, 5f);
 			float sngRandomOffset = Random.Range(2f, 8f) * 100;
 			
-			transform.position = new Vector3(sngPlayerPositionX, 2, transform.position.z + sngRandomOffset);
+			transform.position = new Vector3(sngPositionX, 2, transform.position.z + sngRandomOffset);
 		}
 	}
 
@@ -180,9 +180,9 @@ public class BPowerUp : MonoBehaviour
 	{
 		if (objCollider.tag == "Obstacle")
 		{
-            float sngPlayerPositionX = Random.Range(-4f, 4f);
+            float sngPositionX = Random.Range(-4f, 4f);
 
-			transform.position = new Vector3(sngPlayerPositionX, 2, transform.position.z + 1);
+			transform.position = new Vector3(sngPositionX, 2, transform.position.z + 1);
 		}
 	}
 }
