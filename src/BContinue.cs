@@ -72,9 +72,8 @@ public class BContinue : MonoBehaviour {
             // Puts the player back at height 1 and 5 units behind the crash so it does not restart
             // inside the obstacle.
             GameObject.Find("Player").transform.position = new Vector3(GameObject.Find("Player").transform.position.x, 1.0f, GameObject.Find("Player").transform.position.z - 5.0f);
-            // Set the speed back to the proper speed based on the remaining distance. 
-            float sngRemainingDistance = 450.0f + (CGameManager.Instance.Variables.Distance / 10);
-            GameObject.Find("Player").GetComponent<BPlayer>().Speed = sngRemainingDistance;
+            // Set the speed back to the proper speed based on the distance reached. 
+            GameObject.Find("Player").GetComponent<BPlayer>().Speed = 450.0f + (CGameManager.Instance.Variables.Distance / 10);
             // Keep the Player from rotating. 
             GameObject.Find("Player").GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
             // Thrust the Player forward.

@@ -159,7 +159,6 @@ class BUnibill : MonoBehaviour
     /// </summary>
     public int GetMoonbeamBalance()
     {
-        int intCash = (int)Unibiller.GetCurrencyBalance("Moonbeams");
-        return intCash;
+        return (int)Unibiller.GetCurrencyBalance("Moonbeams");
 	}
 }
